@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DontDestroyOnLoad : MonoBehaviour
+{
+	void Awake ()
+	{
+		// Keeps this object alive across scene loads; passing the component still preserves its
+		// whole GameObject.
+		DontDestroyOnLoad (this);
+	}
+}

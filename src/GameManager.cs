@@ -97,7 +97,7 @@ public class GameManager : MonoBehaviour
     
 
     public void Log(string output) {
-
+        Debug.Log(output);
     }
     
 
@@ -283,6 +283,10 @@ public class GameManager : MonoBehaviour
 			allowInterstitials = true;
 			
 			GoogleAnalytics.Instance.LogScreen ("Menu");
+			
+			if (SoundCtrl.Inst) {
+				SoundCtrl.Inst.OnMenuPlay ();
+			}
 			
 			GameObject tempMenu = displayPrefab (MainMenu_Prefab);
 			

@@ -612,7 +612,7 @@ public class GameplayGUI : MonoBehaviour {
 	/// never overlaid by the pause window.
 	/// </summary>
 	void OnApplicationFocus(bool focusStatus) {
-		if (GameOverWnd.activeSelf == true || VictoryLevelWnd.activeSelf == true)
+		if (GameOverWnd.activeSelf == true || VictoryLevelWnd.activeSelf == true || GameWinWnd.activeSelf == true)
 			return;
 		
 		if (!focusStatus)

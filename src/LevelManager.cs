@@ -236,8 +236,8 @@ public class LevelManager : MonoBehaviour
 
 
     /// <summary>
-    /// Inspector levelData is the base; saved data overrides only the stars and the lock flag of
-    /// the current car class. Saved levels no longer in levelData are skipped. Duplicate
+    /// Inspector levelData is the base; saved data overrides the stars and the lock flags of
+    /// every car class. Saved levels no longer in levelData are skipped. Duplicate
     /// levelNumbers in levelData make Dictionary.Add throw.
     /// </summary>
     private void LoadData()
@@ -284,18 +284,9 @@ public class LevelManager : MonoBehaviour
                 continue;
 
             levels[level.levelNumber].starsCount = level.starsCount;
-            switch (CurrentCar)
-			{
-				case CarClass.Easy :
-					levels[level.levelNumber].isLoked_1 = level.isLoked_1;
-					break;
-				case CarClass.Middle :
-					levels[level.levelNumber].isLoked_2 = level.isLoked_2;
-					break;
-				case CarClass.Hard :
-					levels[level.levelNumber].isLoked_3 = level.isLoked_3;
-					break;
-			}
+            levels[level.levelNumber].isLoked_1 = level.isLoked_1;
+            levels[level.levelNumber].isLoked_2 = level.isLoked_2;
+            levels[level.levelNumber].isLoked_3 = level.isLoked_3;
         }
     }
 

@@ -134,7 +134,7 @@ public class CarController : MonoBehaviour {
 			
 		}
 		
-		if(Input.GetKey(KeyCode.Space))
+		if(Input.GetKeyDown(KeyCode.Space))
 		{
 			SwitchGear(!isForward);
 			Debug.Log("Car controller: SwitchGear()");

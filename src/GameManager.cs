@@ -260,10 +260,10 @@ public class GameManager : MonoBehaviour
 			GoogleAnalytics.Instance.LogScreen ("SceneWorld");
 		
 			// Инситируем UI игровых элементов
-			if (SelectCarLevel_Prefab) {
+			if (GamePlayUI_Prefab) {
 				displayPrefab (GamePlayUI_Prefab);
 			} else {
-				Debug.LogError ("Game Manager: SelectCarLevel_Prefab == null");
+				Debug.LogError ("Game Manager: GamePlayUI_Prefab == null");
 			}
 			
 			// Спанувем машинку для контрола и нужные компоненты

@@ -187,6 +187,14 @@ public class SoundCtrl : MonoBehaviour
 	{
 		GameManager.Instance.Log("SoundCtrl StopAllMusic");
 		
+		if (MusicVictory)
+		{
+			MusicVictory.Stop();      
+		}
+		else
+		{
+			Debug.LogError("sound null");
+		}
 		if (MusicMenu)
 		{
 			MusicMenu.Stop();      

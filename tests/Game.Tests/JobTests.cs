@@ -260,5 +260,9 @@ public class JobTests : HostTest
 		Park ();
 		Assert.True (Playing ("MusicVictory"));
 		Assert.False (Playing ("MusicGamePlay") || Playing ("MusicGameOver"));
+
+		Play ("click MenuButton", "frames 3");
+		Assert.True (Playing ("MusicMenu"));
+		Assert.False (Playing ("MusicVictory"));
 	}
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using UnityEngine;
-
 namespace AnimationOrTween
 {
     public enum Trigger

@@ -20,9 +20,9 @@ public class AfterCarInstance : MonoBehaviour
 			if (isAllowedCarOnCar) {
 				// The integer Range excludes its maximum, so any index from 0 to Count-1 can come
 				// up.
-				int randMax = Random.Range (0, ForTransortCarsList.Count);
+				int randomIndex = Random.Range (0, ForTransortCarsList.Count);
 			
-				GameObject goTemp = Instantiate (ForTransortCarsList [randMax], PositionOnRootCar.position, PositionOnRootCar.rotation) as GameObject;
+				GameObject goTemp = Instantiate (ForTransortCarsList [randomIndex], PositionOnRootCar.position, PositionOnRootCar.rotation) as GameObject;
 				// Parenting makes the transported car move with the carrier.
 				goTemp.transform.parent = PositionOnRootCar;
 			}

@@ -492,12 +492,11 @@ public class GameplayGUI : MonoBehaviour {
 			// Atan2(x, y) measures the angle from the local up axis, so a clockwise drag gives a
 			// growing angle in degrees.
 			float angle = Mathf.Atan2 (touchPosInWheel.x, touchPosInWheel.y) * 180 / Mathf.PI;
-			// Despite its name this is the plain distance from the centre, not its square; it is
-			// compared against the radius limits directly.
-			float radiusSquared = Mathf.Sqrt (touchPosInWheel.x * touchPosInWheel.x + touchPosInWheel.y * touchPosInWheel.y);
+			// The plain distance from the centre, compared against the radius limits directly.
+			float radius = Mathf.Sqrt (touchPosInWheel.x * touchPosInWheel.x + touchPosInWheel.y * touchPosInWheel.y);
 			
 			// Touches on the hub or outside the rim do not steer.
-			if (radiusSquared < wheelRadiusMin || radiusSquared > wheelRadiusMax)
+			if (radius < wheelRadiusMin || radius > wheelRadiusMax)
 				continue;
 			
 			if (touch.phase == TouchPhase.Began)

@@ -13,9 +13,7 @@ public class AfterCarInstance : MonoBehaviour
 	{
 		if (IsAllOK ()) {
 			
-			bool isAllowedCarOnCar = false;
-			
-			isAllowedCarOnCar = LevelManager.instance.currentLevel.isCarOnCar;
+			bool isAllowedCarOnCar = LevelManager.instance.currentLevel.isCarOnCar;
 			
 			if (isAllowedCarOnCar) {
 				// The integer Range excludes its maximum, so any index from 0 to Count-1 can come

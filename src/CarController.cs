@@ -53,8 +53,7 @@ public class CarController : MonoBehaviour {
 	
 	public float GetCarSpeed()
 	{
-		float speed = carRigidbody.velocity.magnitude;
-		return speed;
+		return carRigidbody.velocity.magnitude;
 	}
 	
 	//------------------ CarController public methods
@@ -64,21 +63,16 @@ public class CarController : MonoBehaviour {
 	public void SteeringWheels(int value)
 	{
 		WheelsCurentValue = value;
-		Transform front_left_point = FrontLeftWheel;
-		Transform front_right_point = FrontRightWheel;
 		
 		// The value is a percentage of wheelRotationMaxAngle: 50 with a 30 degree maximum gives 15
 		// degrees.
 		Quaternion rotation = Quaternion.Euler(new Vector3(0, (((float)WheelsCurentValue)/100)*wheelRotationMaxAngle, 0));
 		// The thrust pivot turns with the front wheels so acceleration pushes along the steered
 		// direction.
-		forcePivot.localRotation = Quaternion.Euler(new Vector3(0, (((float)WheelsCurentValue)/100)*wheelRotationMaxAngle, 0));
+		forcePivot.localRotation = rotation;
 		
-		Quaternion fl,fr;
-		
-		fr = fl = rotation;
-		front_right_point.localRotation = fr;
-		front_left_point.localRotation = fl;
+		FrontRightWheel.localRotation = rotation;
+		FrontLeftWheel.localRotation = rotation;
 	}
 	
 	public void Brake()

@@ -182,7 +182,7 @@ public class GameplayGUI : MonoBehaviour {
             if (attempts > 0)
             {
                     int  interstitialDivider = 5;
-                    float modto = (float)(attempts % interstitialDivider);
+                    float modto = attempts % interstitialDivider;
                     GameManager.Instance.Log("calculating play attepts for show Interstitial every " + interstitialDivider + "with total plays=" + attempts + "playTimes" );
                         
                     if (modto == 0 )

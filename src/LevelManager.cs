@@ -266,14 +266,7 @@ public class LevelManager : MonoBehaviour
 		}
 		
 
-        List<LevelData> allLevels = new List<LevelData>();
-        
         foreach (LevelData level in levelData)
-        {
-            allLevels.Add(level);
-        }
-        
-        foreach (LevelData level in allLevels)
         {
             levels.Add(level.levelNumber, level);
         }

@@ -59,9 +59,7 @@ public class NGUINavigation : MonoBehaviour
 		float sign = Mathf.Sign (Vector3.Dot (n, Vector3.Cross (a, b)));
 		 
 		// angle in [-179,180]
-		float signed_angle = angle * sign;
-		
-		return signed_angle;
+		return angle * sign;
 	}
 	
 	private void Awake ()

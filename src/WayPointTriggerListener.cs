@@ -7,7 +7,7 @@ public class WayPointTriggerListener : MonoBehaviour
 		if (other.tag == "Car") {
 			// Reports the root object, which is the waypoint clone, so the trigger may sit on a
 			// child.
-			LevelObjectInstancer.Instance.WaypointFinished (base.transform.root.gameObject);
+			LevelObjectInstancer.Instance.WaypointFinished (transform.root.gameObject);
 		}
 	}
 }

@@ -162,8 +162,6 @@ namespace UnityEngine
 				if (r.waited < seconds.seconds - 0.0001f)
 					return;
 			}
-			if (wait is AsyncOperation operation && !operation.isDone)
-				return;
 			Step (script, r);
 		}
 
